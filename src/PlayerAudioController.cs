@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// Has no members beyond MonoBehaviour.
+/// </summary>
+public class PlayerAudioController : MonoBehaviour {
+}
