@@ -6,7 +6,7 @@ namespace VelvoMex
 	public class NewWaveTimerUI : MonoBehaviour
 	{
 		private Slider _slider;
-		private GameManager _gameManager;
+		private GameManager_v2 _gameManager;
 
 		private void Awake()
 		{
@@ -15,7 +15,7 @@ namespace VelvoMex
 
 		private void Start()
 		{
-			_gameManager = GenericSingleton<GameManager>.instance;
+			_gameManager = GenericSingleton<GameManager_v2>.instance;
 		}
 
 		public void Update()

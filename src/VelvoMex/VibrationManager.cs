@@ -26,36 +26,33 @@ namespace VelvoMex
         /// </summary>
         public static void Update()
         {
-            if (rumbleEvents.Count > 0)
+            // Each controller gets the strongest of its own events; walking backwards, removing
+            // an ended event skips none.
+            var merged = new Dictionary<PlayerIndex, Vector2>();
+            for (int i = rumbleEvents.Count - 1; i >= 0; --i)
             {
-                var newValue = new Vector2(0, 0);
-                for (int i = 0; i < rumbleEvents.Count; ++i)
+                Vector2 newValue;
+                merged.TryGetValue(rumbleEvents[i].player, out newValue);
+                rumbleEvents[i].Update();
+                if (rumbleEvents[i].timer > 0)
                 {
-                    rumbleEvents[i].Update();
-                    if (rumbleEvents[i].timer > 0)
-                    {
-                        // Strength fades linearly in the final fade time; at half of it left,
-                        // power is halved.
-                        float multiplier = Mathf.Clamp(
-                            rumbleEvents[i].timer / rumbleEvents[i].fadeTime,
-                            0,
-                            1);
-                        // The strongest value is kept, but it carries over between events for
-                        // different players.
-                        newValue = new Vector2(
-                            Mathf.Max(rumbleEvents[i].power.x * multiplier, newValue.x),
-                            Mathf.Max(rumbleEvents[i].power.y * multiplier, newValue.y));
-
-                        GamePad.SetVibration(rumbleEvents[i].player,
-                            newValue.x,
-                            newValue.y);
-                    }
-                    else
-                    {
-                        // Removing inside the forward loop moves the next event into this index,
-                        // so that event is skipped until the next frame.
-                        rumbleEvents.Remove(rumbleEvents[i]);
-                    }
+                    // Strength fades linearly in the final fade time; at half of it left,
+                    // power is halved.
+                    float multiplier = Mathf.Clamp(
+                        rumbleEvents[i].timer / rumbleEvents[i].fadeTime,
+                        0,
+                        1);
+                    newValue = new Vector2(
+                        Mathf.Max(rumbleEvents[i].power.x * multiplier, newValue.x),
+                        Mathf.Max(rumbleEvents[i].power.y * multiplier, newValue.y));
+                }
+                merged[rumbleEvents[i].player] = newValue;
+                GamePad.SetVibration(rumbleEvents[i].player,
+                    newValue.x,
+                    newValue.y);
+                if (rumbleEvents[i].timer <= 0)
+                {
+                    rumbleEvents.Remove(rumbleEvents[i]);
                 }
             }
         }
