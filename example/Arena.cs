@@ -63,6 +63,7 @@ public class Arena
 		Camera = Make("Camera", new Vector2(0, 2));
 		Add<Twirl>(Camera, "shader", new Shader { name = "twirl shader" });
 		Add<Vortex>(Camera, "shader", new Shader { name = "vortex shader" });
+		Engine.Load();
 	}
 
 	public IEnumerable<PlayerController> Players { get { return new[] { One, Two }; } }
