@@ -119,7 +119,7 @@ public class JobTests
 	[Fact]
 	public void GunTakesNothingOutsideTheConeOrBehindABox()
 	{
-		_arena.Run("1 One:RB One:right=0,1");
+		_arena.Run("1 One:RB One:right=1,1");
 		var block = new GameObject("Block");
 		block.transform.position = new Vector3(-1.4f, 0.5f, 0);
 		block.AddComponent<BoxCollider2D>().size = new Vector2(0.2f, 1);
