@@ -62,7 +62,6 @@ namespace UnityEngine
 		}
 
 		public Transform transform { get; private set; }
-		public bool activeSelf { get { return _active; } }
 		public bool activeInHierarchy { get { return _active && !destroyed && (!transform.parent || transform.parent.gameObject.activeInHierarchy); } }
 
 		public T AddComponent<T>() where T : Component, new()
@@ -180,7 +179,6 @@ namespace UnityEngine
 	public static class Time
 	{
 		public static float deltaTime { get; internal set; }
-		public static float time { get; internal set; }
 		public static float timeScale = 1f;
 	}
 
