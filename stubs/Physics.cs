@@ -137,7 +137,11 @@ namespace UnityEngine
 				body.transform.position = body.moveTo ?? (Vector2)body.transform.position + body.velocity * dt;
 				body.moveTo = null;
 				var box = body.GetComponent<BoxCollider2D>();
-				foreach (var solid in solids.Where(s => box && box.enabled && !box.isTrigger))
+				if (!box || !box.enabled || box.isTrigger)
+				{
+					continue;
+				}
+				foreach (var solid in solids)
 				{
 					var depth = box.Depth(solid);
 					if (depth.x <= 0 || depth.y <= 0)
