@@ -43,7 +43,7 @@ namespace UnityEngine
 
 		public static T FindObjectOfType<T>() where T : Object
 		{
-			return Engine.scene.Where(go => go.activeInHierarchy).SelectMany(go => go.components).OfType<T>().FirstOrDefault();
+			return Engine.Active<T>().FirstOrDefault();
 		}
 	}
 

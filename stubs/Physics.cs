@@ -121,7 +121,7 @@ namespace UnityEngine
 
 		private static List<BoxCollider2D> Boxes()
 		{
-			return Engine.scene.Where(go => go.activeInHierarchy).SelectMany(go => go.components).OfType<BoxCollider2D>().Where(b => b.enabled).ToList();
+			return Engine.Active<BoxCollider2D>().Where(b => b.enabled).ToList();
 		}
 
 		/// <summary>Moves the bodies, pushes their boxes out of static boxes, and tells the scripts of new contacts and overlaps.</summary>
@@ -130,7 +130,7 @@ namespace UnityEngine
 			var boxes = Boxes();
 			var solids = boxes.Where(b => !b.isTrigger && !b.GetComponentInParent<Rigidbody2D>()).ToList();
 			var touching = new HashSet<Tuple<BoxCollider2D, BoxCollider2D>>();
-			foreach (var body in Engine.scene.Where(go => go.activeInHierarchy).SelectMany(go => go.components).OfType<Rigidbody2D>().ToList())
+			foreach (var body in Engine.Active<Rigidbody2D>().ToList())
 			{
 				body.velocity += (gravity * body.gravityScale + body.force / body.mass) * dt;
 				body.force = Vector2.zero;
