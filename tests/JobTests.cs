@@ -178,6 +178,8 @@ public class JobTests
 		Assert.Single(Heard("One gun"));
 		_arena.Run("30");
 		Assert.Equal(new Vector2(-2f, 0.5f), At(_arena.One));
+		_arena.Run("1 One:RB One:right=1,0");
+		Assert.Equal(_arena.One, _arena.Crate.owner);
 	}
 
 	[Fact]

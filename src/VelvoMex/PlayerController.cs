@@ -357,6 +357,7 @@ namespace VelvoMex
 			if (_pickedObject)
 			{
 				_pickedObject.SetOwner(null);
+				_pickedObject = null;
 			}
 
 			_animatorAudioProxy.PlayVoiceDeath();
