@@ -43,6 +43,7 @@ namespace UnityStandardAssets.ImageEffects
 			int maxTrisPerMesh = 21666; // 21845 is max
 			int totalTris = totalWidth * totalHeight;
 			currentTris = totalTris;
+			Cleanup ();
 			// allocate meshes
 			int meshCount = Mathf.CeilToInt (1.0f * totalTris / (1.0f * maxTrisPerMesh));
 			meshes = new Mesh[meshCount];
