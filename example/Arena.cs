@@ -86,7 +86,7 @@ public class Arena
 			}
 			else if (parts[0] == "wave")
 			{
-				GenericSingleton<PlayerManager>.instance.NewWave((WaveType)Enum.Parse(typeof(WaveType), parts[1]));
+				PlayerManager.instance.NewWave((WaveType)Enum.Parse(typeof(WaveType), parts[1]));
 			}
 			else if (parts[0] == "select")
 			{

@@ -31,9 +31,9 @@ namespace VelvoMex
 				if (nextWaveElapsedTime >= waveTime)
 				{
 					nextWaveElapsedTime = 0f;
-					GenericSingleton<WaveMods>.instance.NextWave();
+					WaveMods.instance.NextWave();
 					StartCoroutine(_waveEffect.StartWave());
-					if (GenericSingleton<WaveMods>.instance.CurrentWave.isLava)
+					if (WaveMods.instance.CurrentWave.isLava)
 					{
 						StartCoroutine(_lava.SetLava());
 					}

@@ -53,7 +53,7 @@ namespace VelvoMex
 
 			// With a 10 second wave this waits 8 seconds, leaving about one second for each of the
 			// rise and the fall.
-			yield return new WaitForSeconds(GenericSingleton<GameManager_v2>.instance.waveTime - 2f);
+			yield return new WaitForSeconds(GameManager_v2.instance.waveTime - 2f);
 
 			while (time > 0)
 			{

@@ -15,7 +15,7 @@ namespace VelvoMex
 
 		private void Start()
 		{
-			_gameManager = GenericSingleton<GameManager_v2>.instance;
+			_gameManager = GameManager_v2.instance;
 		}
 
 		public void Update()

@@ -117,9 +117,9 @@ namespace VelvoMex
 		{
 			// Stored as well as applied so a later release restores the wave's gravity, not the
 			// one from Awake.
-			_gravityScale = GenericSingleton<WaveMods>.instance.CurrentWave.dynamicObjectsGravity;
-			_rigidbody.gravityScale = GenericSingleton<WaveMods>.instance.CurrentWave.dynamicObjectsGravity;
-			_rigidbody.sharedMaterial = GenericSingleton<WaveMods>.instance.CurrentWave.areObjectsSliding ? GenericSingleton<DynamicObjectsManager>.instance.slidingMaterial : null;
+			_gravityScale = WaveMods.instance.CurrentWave.dynamicObjectsGravity;
+			_rigidbody.gravityScale = WaveMods.instance.CurrentWave.dynamicObjectsGravity;
+			_rigidbody.sharedMaterial = WaveMods.instance.CurrentWave.areObjectsSliding ? DynamicObjectsManager.instance.slidingMaterial : null;
 		}
 	}
 }

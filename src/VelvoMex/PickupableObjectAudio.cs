@@ -17,7 +17,7 @@ namespace VelvoMex {
 			// Held objects stay silent, and so do impacts at 3 units per second or slower.
 			if(!_pickupable.owner){
 				if(_pickupable.rigidbody.velocity.magnitude > 3f){
-					var availableClips = GenericSingleton<DynamicObjectsAudioManager>.instance.dynamicObjectsHit;
+					var availableClips = DynamicObjectsAudioManager.instance.dynamicObjectsHit;
 					_audioSource.pitch = Random.Range(0.75f, 1.25f); 
 					_audioSource.volume = _baseVol * Mathf.Clamp01(_pickupable.rigidbody.velocity.magnitude / 3f);
 					// The int Random.Range leaves out Count, so the index stays valid; an empty

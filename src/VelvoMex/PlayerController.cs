@@ -152,7 +152,7 @@ namespace VelvoMex
 
 
 			// The debug keys above still work while dead or between rounds; input below does not.
-			if (_isDead == true || GenericSingleton<GameManager_v2>.instance.gameIsOn == false)
+			if (_isDead == true || GameManager_v2.instance.gameIsOn == false)
 			{
 				return;
 			}
@@ -389,7 +389,7 @@ namespace VelvoMex
 
 					_isGrounded = true;
 					
-					if (!GenericSingleton<WaveMods>.instance.CurrentWave.areObjectsSliding)
+					if (!WaveMods.instance.CurrentWave.areObjectsSliding)
 					{
 						var angleMultiplier = 1f;
 						if (hit.normal != Vector2.up)
@@ -426,7 +426,7 @@ namespace VelvoMex
 				// Without gravity movement is a force, so players drift.
 				_rigidbody.AddForce(moveDirection * Time.deltaTime * speed * 10f);
 			}
-			else if (GenericSingleton<WaveMods>.instance.CurrentWave.areObjectsSliding)
+			else if (WaveMods.instance.CurrentWave.areObjectsSliding)
 			{
 				if (_isGrounded)
 				{
@@ -468,7 +468,7 @@ namespace VelvoMex
 
 		private void SetWaveMods()
 		{
-			_rigidbody.gravityScale = GenericSingleton<WaveMods>.instance.CurrentWave.playerGravity;
+			_rigidbody.gravityScale = WaveMods.instance.CurrentWave.playerGravity;
 		}
 
 		private void FlipX(bool facingRight)
@@ -500,13 +500,13 @@ namespace VelvoMex
 			yield return new WaitForSeconds(_respawnDelay);
 			_animator.Rebind();
 			
-			transform.position = GenericSingleton<WaveMods>.instance.CurrentWave.isLava ? _spawnPointHigh.position : _spawnPoint.position;
+			transform.position = WaveMods.instance.CurrentWave.isLava ? _spawnPointHigh.position : _spawnPoint.position;
 			_isDead = false;
 		}
 
 		private void RespawnOnGoal()
 		{
-			transform.position = GenericSingleton<WaveMods>.instance.CurrentWave.isLava ? _spawnPointHigh.position : _spawnPoint.position;
+			transform.position = WaveMods.instance.CurrentWave.isLava ? _spawnPointHigh.position : _spawnPoint.position;
 		}
 
 		[SerializeField]
