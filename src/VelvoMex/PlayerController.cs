@@ -261,7 +261,7 @@ namespace VelvoMex
 
 			var relative = target.transform.position - transform.position;
 			var rot = Quaternion.Euler(0, 0, 45) * new Vector2(relative.x, relative.y);
-			Debug.DrawLine(transform.position, transform.position + (Vector3)rot);
+			Debug.DrawLine(transform.position, transform.position + rot);
 
 
 			if (_alternateControls == true && state.Buttons.LeftShoulder == ButtonState.Pressed ||
@@ -495,8 +495,7 @@ namespace VelvoMex
 			}
 			CreateBloodMark();
 			// Full-strength rumble fading over half a second.
-			RumbleEvent r = new RumbleEvent(playerIndex, 1f, 0.5f, Vector2.one);
-			VibrationManager.AddRumble(r);
+			VibrationManager.AddRumble(new RumbleEvent(playerIndex, 1f, 0.5f, Vector2.one));
 			yield return new WaitForSeconds(_respawnDelay);
 			_animator.Rebind();
 			
@@ -531,9 +530,9 @@ namespace VelvoMex
 		{
 			// Picks one blood mark at random and drops it 0.28 units below the body.
 			var i = Random.Range(0, _bloodMarks.Length);
-			var object_ = Instantiate(_bloodMarks[i]);
-			object_.transform.position = transform.position;
-			object_.transform.position -= new Vector3(0, 0.28f, 0);
+			var bloodMark = Instantiate(_bloodMarks[i]);
+			bloodMark.transform.position = transform.position;
+			bloodMark.transform.position -= new Vector3(0, 0.28f, 0);
 		}
 	}
 }
