@@ -2,8 +2,6 @@ using UnityEngine;
 
 public class NAudioSource : MonoBehaviour {
     protected AudioSource _audioSource;
-    public NAudioSource() {
-    }
 
     /// <summary>
     /// Overrides must call base.Awake, or _audioSource stays null.
