@@ -7,10 +7,10 @@ using Xunit;
 using XInputDotNetPure;
 
 /// <summary>
-/// One test a job of shared/jobs.md, through the example's scene and input steps, then the rules
-/// the jobs rest on. The engine stand-in is one static scene, so these run one at a time.
+/// One test for each thing the game does, through the example's scene and input steps, then the
+/// rules those rest on. The engine stand-in is one static scene, so these run one at a time.
 /// </summary>
-public class JobTests
+public class GameTests
 {
 	private readonly Arena _arena = new Arena();
 
